@@ -1,0 +1,317 @@
+using DVDVideoSoft.AppFx;
+using DVDVideoSoft.AppFxApi;
+using DVDVideoSoft.AVConverter;
+using DVDVideoSoft.Controls;
+using DVDVideoSoft.DialogForms;
+using DVDVideoSoft.PresetEditor;
+using DVDVideoSoft.Utils;
+using DVDVideoSoft.VideoUtils;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Resources;
+using System.Windows.Forms;
+
+namespace FreeVideoToApp
+{
+    public sealed partial class Main : DvsMain
+    {
+        private bool hasStartupFiles;
+        private PresetCollection presets;
+        private IAVConverter converter;
+        private IMediaTagsWriter tagsWriter;
+        private IAppExtender extender;
+        private bool firstActivation;
+        private object lockObject;
+        private string currentFile;
+        private ResourceManager resourceManager;
+        private ResourceManager commonResourceManager;
+        public static readonly string iTunesPlaylistEnabled_PN;
+        private FormProgress progressForm;
+        private OptionsForm optionsForm;
+        private NameFormatForm nameFormatForm;
+        private TagsForm tagsForm;
+        private IPresetEditor presetEditor;
+        private AudioFilePlayer audioPlayer;
+        private IProgressDlg progressDlg;
+        private PropsProvider settingsProvider;
+        private PropsProvider userSettingsProvider;
+        private PropsProvider presetProvider;
+        private IList<ConversionItem> conversionItems;
+        private Adjuster adjuster;
+        private ToolTip toolTip;
+        private bool initialized;
+        private int currentItemIndex;
+        private int convertedCount;
+        private int failedCount;
+        private bool isConverting;
+        private bool isCancelled;
+        private int totalItems;
+        private IList<Control> themedControls;
+        private System.ComponentModel.IContainer components;
+        private TextBox outputFolderTextBox;
+        private Button editPresetButton;
+        private Button browseButton;
+        private FolderBrowserDialog folderBrowserDialog;
+        private Button addFilesButton;
+        private OpenFileDialog openFileDialog;
+        private SkinListView filesListView;
+        private ColumnHeader nameColumn;
+        private ColumnHeader infoColumn;
+        private Button playButton;
+        private Button tagsButton;
+        private Button removeButton;
+        private Button clearButton;
+        private Label presetLabel;
+        private Label sizeHintLabel;
+        private ContextMenuStrip filesContextMenu;
+        private ToolStripMenuItem removeMenuItem;
+        private ToolStripMenuItem renameMenuItem;
+        private ToolStripMenuItem clearMenuItem;
+        private ToolStripMenuItem tagsMenuItem;
+        private ToolStripSeparator toolStripSeparator2;
+        private ToolStripSeparator toolStripSeparator4;
+        private ToolStripMenuItem addMenuItem;
+        private SaveFileDialog saveFileDialog;
+        private ToolStripMenuItem openFolderMenuItem;
+        private OpenFileDialog openPresetDialog;
+        private ToolStripSeparator toolStripSeparator1;
+        private ToolStripMenuItem aboutMenuItem;
+        private ComboBox presetComboBox;
+        private DoubleCombo formatCombo;
+        private Button convertButton;
+        private Button optionsButton;
+        private Button helpButton;
+        private Timer progressTimer;
+        private Button infoButton;
+        private Label statusLabel;
+        private Label outputFolderLabel;
+        private ToolStripMenuItem zipMenuItem;
+        private ToolTip hintToolTip;
+        private Timer animationTimer;
+        private ToolStripMenuItem playMenuItem;
+        private ToolStripSeparator toolStripSeparator3;
+        private ToolStripSeparator toolStripSeparator5;
+        private ToolStripMenuItem helpMenuItem;
+        private ToolStripMenuItem settingsMenuItem;
+
+        public override void Init(bool configurationRequired)
+        {
+            if (DvsMain.Log.IsTraceEnabled)
+            {
+                DvsMain.Log.Trace("Main.Init started");
+            }
+            base.Init(configurationRequired);
+            Icon = FreeVideoToApp.Properties.Resources.FormIcon;
+            Text = controller.PropMan[DvsMain.App_Title_PN] as string;
+            // Init fails with InitException when no presets are loaded. This check runs after
+            // base.Init.
+            if (presets == null)
+            {
+                throw new DVDVideoSoft.AppFxApi.InitException("Presets could not be loaded.");
+            }
+            if (DvsMain.Log != null)
+            {
+                InitSettings();
+            }
+            initialized = true;
+            if (DvsMain.Log.IsTraceEnabled)
+            {
+                DvsMain.Log.Trace("Main.Init finished");
+            }
+        }
+
+        private void InitSettings()
+        {
+            // If no "ext_impl" object is configured, the DummyExtender below takes its place.
+            // Later extender calls therefore need no null checks.
+            extender = propman.GetCodeObject("ext_impl") as IAppExtender;
+            GetProvider();
+            if (extender == null)
+            {
+                extender = new DummyExtender();
+            }
+            cy8eHnAKj();
+            // The last preset and category indexes are stored with a default of 0.
+            DVDVideoSoft.AppFx.ExtensionMethods.AddStorableValue((IPropsSaveToHelper)GetProvider(), DVDVideoSoft.AppFxApi.Defs.PN.LastPresetIndex, 0);
+            DVDVideoSoft.AppFx.ExtensionMethods.AddStorableValue((IPropsSaveToHelper)GetProvider(), DVDVideoSoft.AppFxApi.Defs.PN.LastCategoryIndex, 0);
+            // Only a real extender is initialised. The dummy is used as it is.
+            if (!(extender is DummyExtender))
+            {
+                if (DvsMain.Log.IsTraceEnabled)
+                {
+                    DvsMain.Log.Trace("Initializing application extender");
+                }
+                extender.Init(DvsMain.Log, this, locMgr, GetProvider(), appRegKey);
+            }
+            outputFolderTextBox.ReadOnly = true;
+            // The folder read here defaults to the personal profile directory.
+            string lastOutputFolder = registry.GetValue(DVDVideoSoft.AppFxApi.Defs.PN.LastOutputFolder.ToString(), appPersonalProfileDir);
+            // The %DVS_WORK_DIR% placeholder in the stored folder is replaced with the application
+            // path.
+            if (lastOutputFolder.Contains("%DVS_WORK_DIR%"))
+            {
+                lastOutputFolder = lastOutputFolder.Replace("%DVS_WORK_DIR%", appPath);
+            }
+            // When the registry holds no output folder yet, the provider is set to the personal
+            // profile directory.
+            if (!registry.IsValueExists(DVDVideoSoft.AppFxApi.Defs.PN.LastOutputFolder.ToString()))
+            {
+                DVDVideoSoft.AppFx.ExtensionMethods.Set(GetProvider(), DVDVideoSoft.AppFxApi.Defs.PN.LastOutputFolder, appPersonalProfileDir);
+            }
+            outputFolderTextBox.Text = lastOutputFolder;
+            AkVqBrg9m(outputFolderTextBox, new EventArgs());
+            DVDVideoSoft.AppFx.ExtensionMethods.AddStorableValue((IPropsSaveToHelper)GetProvider(), DVDVideoSoft.AppFxApi.Defs.PN.LastOutputFolder, rDNg4AZoW());
+            // These settings are read from and stored under appRegKey. Their defaults are:
+            // playlist creation on (1), shutdown off (0), and the default theme.
+            settingsProvider = new PropsProvider(new RegistryPropsReader(appRegKey));
+            DVDVideoSoft.AppFx.ExtensionMethods.AddStorableValue((IPropsSaveToHelper)settingsProvider, DVDVideoSoft.AppFxApi.Defs.PN.CreateITunesPlaylist, 1);
+            DVDVideoSoft.AppFx.ExtensionMethods.AddStorableValue((IPropsSaveToHelper)settingsProvider, DVDVideoSoft.AppFxApi.Defs.PN.ShutDown, 0);
+            DVDVideoSoft.AppFx.ExtensionMethods.AddStorableValue((IPropsSaveToHelper)settingsProvider, DVDVideoSoft.AppFxApi.Defs.PN.CurrentTheme, DvsMain.DefaultThemeId);
+        }
+
+        private void OnMainFormLoad(object sender, EventArgs e)
+        {
+            if (DvsMain.Log.IsTraceEnabled)
+            {
+                DvsMain.Log.Trace("Loading theme");
+            }
+            currentTheme = registry.GetValue(DvsMain.CurrentTheme_RN, DvsMain.DefaultThemeId);
+            bool themeLoaded = false;
+            // A saved theme is loaded only if it is still among the available themes.
+            if (availableThemes.Contains(currentTheme))
+            {
+                themeLoaded = themeLoader.Load(currentTheme);
+            }
+            if (DvsMain.Log.IsTraceEnabled)
+            {
+                DvsMain.Log.Trace("Applying extender to form");
+            }
+            extender.DoAction(DVDVideoSoft.AppFxApi.Defs.ACT.ModifyForm, this, null, themeLoader);
+            presetComboBox.SelectedIndexChanged += new EventHandler(hFhABRn1i);
+            locMgr.ApplyCultureForAll(null);
+            // The time column fits the text "00:00:00" plus 30%. For example, a measured width of
+            // 50.7 px is cut to 50, then 50 * 1.3 gives 65.
+            filesListView.Columns[1].Width = (int)((int)filesListView.CreateGraphics().MeasureString("00:00:00", filesListView.Font).Width * 1.3);
+            // The name column takes the rest of the list width, less 4 px. With a 400 px list and
+            // a 65 px time column it gets 331.
+            filesListView.Columns[0].Width = filesListView.Width - filesListView.Columns[1].Width - 4;
+            // The adjuster is initialised only once. Adjust runs only if initialisation succeeded.
+            if (!adjuster.Initialized)
+            {
+                adjuster.Init(this);
+            }
+            if (adjuster.Initialized)
+            {
+                adjuster.Adjust(themeLoader.IsBorderless, true);
+            }
+            if (themeLoaded)
+            {
+                SetTheme(true);
+            }
+            else if (availableThemes.Contains(DvsMain.DefaultThemeId) && themeLoader.Load(DvsMain.DefaultThemeId))
+            {
+                SetTheme(true);
+            }
+            rd6T34YLM(true);
+            K9nUhZqmP();
+            // The progress form is passed to the extender only when one has been set.
+            if (DvsMain.formSetProgress != null)
+            {
+                if (DvsMain.Log.IsTraceEnabled)
+                {
+                    DvsMain.Log.Trace("Setting progress form");
+                }
+                extender.DoAction(DVDVideoSoft.AppFxApi.Defs.ACT.SetProgressForm, this, DvsMain.formSetProgress, null);
+            }
+            if (DvsMain.Log.IsTraceEnabled)
+            {
+                DvsMain.Log.Trace("Main form loaded");
+            }
+        }
+
+        private void OnMainFormShown(object sender, EventArgs e)
+        {
+            if (DvsMain.Log.IsTraceEnabled)
+            {
+                DvsMain.Log.Trace("Main form shown");
+            }
+            extender.DoAction(DVDVideoSoft.AppFxApi.Defs.ACT.OnShown, this, null, null);
+            object itemsToHide = extender.Get(DVDVideoSoft.AppFxApi.Defs.PN.ItemsToHide);
+            // When the extender returns null, no menu item is hidden.
+            if (itemsToHide == null)
+            {
+                return;
+            }
+            // ItemsToHide is a '|'-separated list of names. Each name is compared with the Tag of
+            // the top-level context menu items, and every item whose Tag matches is hidden.
+            string[] names = ((string)itemsToHide).Split(new char[1] { '|' });
+            for (int i = 0; i < names.Length; i++)
+            {
+                string itemName = names[i];
+                foreach (ToolStripItem item in filesContextMenu.Items)
+                {
+                    if (object.Equals(item.Tag, itemName))
+                    {
+                        item.Visible = false;
+                    }
+                }
+            }
+        }
+
+        private void GetCommandLineFiles(IList<string> files)
+        {
+            List<string> args = new List<string>();
+            args.InsertRange(0, Environment.GetCommandLineArgs());
+            files.Clear();
+            // Index 0 of GetCommandLineArgs is the executable path, so only the arguments after it
+            // are taken as files.
+            for (int i = 1; i < args.Count; i++)
+            {
+                files.Add(args[i]);
+            }
+        }
+
+        private void OnMainFormActivated(object sender, EventArgs e)
+        {
+            // Command-line files are queued only on the first activation. The flag is cleared
+            // before the work so that later activations return at once.
+            if (!firstActivation)
+            {
+                return;
+            }
+            firstActivation = false;
+            List<string> files = new List<string>();
+            GetCommandLineFiles(files);
+            // This counts the arguments, not the files that pass the File.Exists check below.
+            hasStartupFiles = files.Count > 0;
+            // Any exception while adding ends the loop quietly. Files already added stay in the
+            // list, and the rest are skipped.
+            try
+            {
+                foreach (string file in files)
+                {
+                    if (File.Exists(file))
+                    {
+                        AddItemToList(file);
+                    }
+                }
+            }
+            catch
+            {
+            }
+            if (filesListView.Items.Count > 0)
+            {
+                filesListView.Items[filesListView.Items.Count - 1].Selected = true;
+            }
+            adjuster.Reset();
+            // This call runs only when arguments were passed on the command line.
+            if (hasStartupFiles)
+            {
+                ai(null, null);
+            }
+        }
+    }
+}
