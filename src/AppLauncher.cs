@@ -13,6 +13,9 @@ namespace FreeVideoToApp
 {
   internal static class AppLauncher
   {
+    [STAThread]
+    private static void Main() => Run();
+
     [MethodImpl(MethodImplOptions.NoInlining)]
     internal static void Run()
     {

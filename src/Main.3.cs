@@ -9,14 +9,14 @@ namespace FreeVideoToApp
     using System.Runtime.CompilerServices;
     using System.Text;
 
-    using AlnoZa.Controls;
-    using AlnoZa.DialogForms;
-    using AlnoZa.Resources;
-    using AlnoZa.Utils;
-    using AlnoZa.AVConverter;
-    using AlnoZa.VideoUtils;
+    using DVDVideoSoft.Controls;
+    using DVDVideoSoft.DialogForms;
+    using DVDVideoSoft.Resources;
+    using DVDVideoSoft.Utils;
+    using DVDVideoSoft.AVConverter;
+    using DVDVideoSoft.VideoUtils;
 
-    public sealed partial class Main : AlnoZa.AppFx.DvsMain
+    public sealed partial class Main : DVDVideoSoft.AppFx.DvsMain
     {
         /// <summary>
         /// Every helper here takes object and casts to the real type. A wrong type fails with
@@ -74,7 +74,7 @@ namespace FreeVideoToApp
         {
             // The cast is to the interface, not a concrete list, so any collection of
             // ConversionItem is accepted.
-            return ((System.Collections.Generic.ICollection<AlnoZa.Utils.ConversionItem>)items).Count;
+            return ((System.Collections.Generic.ICollection<DVDVideoSoft.Utils.ConversionItem>)items).Count;
         }
 
         /// <summary>
@@ -439,25 +439,25 @@ namespace FreeVideoToApp
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetCapabilityPresetName(object editor)
         {
-            return ((AlnoZa.PresetEditor.IPresetEditor)editor).Capability_PN;
+            return ((DVDVideoSoft.PresetEditor.IPresetEditor)editor).Capability_PN;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetAppExtenderPresetName(object editor)
         {
-            return ((AlnoZa.PresetEditor.IPresetEditor)editor).AppExtender_PN;
+            return ((DVDVideoSoft.PresetEditor.IPresetEditor)editor).AppExtender_PN;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void InitPresetEditor(object editor, object presets)
         {
-            ((AlnoZa.PresetEditor.IPresetEditor)editor).Init((PresetCollection)presets);
+            ((DVDVideoSoft.PresetEditor.IPresetEditor)editor).Init((PresetCollection)presets);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static object GetPresetCollection(object editor)
         {
-            return ((AlnoZa.PresetEditor.IPresetEditor)editor).GetPresetCollection();
+            return ((DVDVideoSoft.PresetEditor.IPresetEditor)editor).GetPresetCollection();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -28,7 +28,6 @@ namespace FreeVideoToApp
         private string currentFile;
         private ResourceManager resourceManager;
         private ResourceManager commonResourceManager;
-        public static readonly string iTunesPlaylistEnabled_PN;
         private FormProgress progressForm;
         private OptionsForm optionsForm;
         private NameFormatForm nameFormatForm;
@@ -96,6 +95,16 @@ namespace FreeVideoToApp
         private ToolStripSeparator toolStripSeparator5;
         private ToolStripMenuItem helpMenuItem;
         private ToolStripMenuItem settingsMenuItem;
+
+        public Main()
+        {
+            InitializeComponent();
+            firstActivation = true;
+            adjuster = new Adjuster();
+            conversionItems = new List<ConversionItem>();
+            presets = PresetCollection.Load(Path.Combine(appPath, "Presets.xml"));
+            Init(true);
+        }
 
         public override void Init(bool configurationRequired)
         {
@@ -312,6 +321,181 @@ namespace FreeVideoToApp
             {
                 ai(null, null);
             }
+        }
+
+        private void AddItemToList(string file)
+        {
+            ConversionItem item = new ConversionItem(file);
+            conversionItems.Add(item);
+            filesListView.Items.Add(new ListViewItem(new string[] { (string)GetPathFileName(file), item.Duration.ToString(@"hh\:mm\:ss") }));
+        }
+
+        private void ai(object sender, EventArgs e)
+        {
+            if (filesListView.SelectedIndices.Count > 0)
+            {
+                EnsureIndexVisible(filesListView, filesListView.SelectedIndices[0]);
+            }
+            FocusControl(filesListView);
+        }
+
+        private void OnAddMenuItemClick(object sender, EventArgs e)
+        {
+            if (ShowCommonDialogOwned(openFileDialog, this) != DialogResult.OK)
+            {
+                return;
+            }
+            // Files that can't be read are skipped and named in one warning, as "a.txt, b.doc".
+            System.Text.StringBuilder notOpened = new System.Text.StringBuilder();
+            foreach (string file in (string[])GetFileNames(openFileDialog))
+            {
+                try
+                {
+                    AddItemToList(file);
+                }
+                catch
+                {
+                    notOpened.Append((string)Concat3(GetPathFileName(file), ", ", null));
+                }
+            }
+            if (GetBuilderLength(notOpened) > 0)
+            {
+                RemoveFromBuilder(notOpened, GetBuilderLength(notOpened) - 2, 2);
+                ShowOwnedMessageBox(this, Concat3(GetFilesNotOpenedText(), Environment.NewLine, notOpened.ToString()), GetWarningText(), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            }
+        }
+
+        private void OnRemoveMenuItemClick(object sender, EventArgs e)
+        {
+            // Rows and items share their indexes, so both are removed from the end.
+            for (int i = filesListView.Items.Count - 1; i >= 0; i--)
+            {
+                if (filesListView.Items[i].Selected)
+                {
+                    filesListView.Items.RemoveAt(i);
+                    conversionItems.RemoveAt(i);
+                }
+            }
+        }
+
+        private void OnClearMenuItemClick(object sender, EventArgs e)
+        {
+            ClearListItems(filesListView.Items);
+            conversionItems.Clear();
+        }
+
+        /// <summary>
+        /// Fills the preset box with the names of the loaded presets.
+        /// </summary>
+        private void cy8eHnAKj()
+        {
+            presetComboBox.Items.AddRange(presets.ToArray());
+        }
+
+        /// <summary>
+        /// Selects the stored preset, or the first one when the stored index is past the end.
+        /// </summary>
+        private void K9nUhZqmP()
+        {
+            int index = int.Parse(registry.GetValue(DVDVideoSoft.AppFxApi.Defs.PN.LastPresetIndex.ToString(), "0"));
+            presetComboBox.SelectedIndex = index < presetComboBox.Items.Count ? index : 0;
+        }
+
+        private void hFhABRn1i(object sender, EventArgs e)
+        {
+            DVDVideoSoft.AppFx.ExtensionMethods.Set(GetProvider(), DVDVideoSoft.AppFxApi.Defs.PN.LastPresetIndex, presetComboBox.SelectedIndex);
+        }
+
+        private string rDNg4AZoW()
+        {
+            return outputFolderTextBox.Text;
+        }
+
+        private void AkVqBrg9m(object sender, EventArgs e)
+        {
+            SetToolTip(toolTip, outputFolderTextBox, rDNg4AZoW());
+        }
+
+        private void rd6T34YLM(bool enabled)
+        {
+            filesListView.Enabled = enabled;
+            presetComboBox.Enabled = enabled;
+            outputFolderTextBox.Enabled = enabled;
+        }
+
+        private void InitializeComponent()
+        {
+            components = new System.ComponentModel.Container();
+            filesListView = new SkinListView();
+            nameColumn = new ColumnHeader();
+            infoColumn = new ColumnHeader();
+            filesContextMenu = new ContextMenuStrip(components);
+            addMenuItem = new ToolStripMenuItem();
+            removeMenuItem = new ToolStripMenuItem();
+            clearMenuItem = new ToolStripMenuItem();
+            presetLabel = new Label();
+            presetComboBox = new ComboBox();
+            outputFolderLabel = new Label();
+            outputFolderTextBox = new TextBox();
+            toolTip = new ToolTip(components);
+            openFileDialog = new OpenFileDialog();
+            filesContextMenu.SuspendLayout();
+            SuspendLayout();
+            nameColumn.Text = "Name";
+            infoColumn.Text = "Duration";
+            filesListView.Name = "filesListView";
+            filesListView.View = View.Details;
+            filesListView.FullRowSelect = true;
+            filesListView.HideSelection = false;
+            filesListView.Columns.AddRange(new ColumnHeader[] { nameColumn, infoColumn });
+            filesListView.ContextMenuStrip = filesContextMenu;
+            filesListView.Location = new Point(12, 12);
+            filesListView.Size = new Size(476, 230);
+            filesListView.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+            addMenuItem.Name = "addMenuItem";
+            addMenuItem.Text = "Add...";
+            addMenuItem.Tag = "add";
+            addMenuItem.Click += new EventHandler(OnAddMenuItemClick);
+            removeMenuItem.Name = "removeMenuItem";
+            removeMenuItem.Text = "Remove";
+            removeMenuItem.Tag = "remove";
+            removeMenuItem.Click += new EventHandler(OnRemoveMenuItemClick);
+            clearMenuItem.Name = "clearMenuItem";
+            clearMenuItem.Text = "Clear";
+            clearMenuItem.Tag = "clear";
+            clearMenuItem.Click += new EventHandler(OnClearMenuItemClick);
+            filesContextMenu.Name = "filesContextMenu";
+            filesContextMenu.Items.AddRange(new ToolStripItem[] { addMenuItem, removeMenuItem, clearMenuItem });
+            presetLabel.Name = "presetLabel";
+            presetLabel.Text = "Preset:";
+            presetLabel.Location = new Point(12, 257);
+            presetLabel.AutoSize = true;
+            presetLabel.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
+            presetComboBox.Name = "presetComboBox";
+            presetComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
+            presetComboBox.Location = new Point(110, 254);
+            presetComboBox.Size = new Size(378, 21);
+            presetComboBox.Anchor = AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+            outputFolderLabel.Name = "outputFolderLabel";
+            outputFolderLabel.Text = "Output folder:";
+            outputFolderLabel.Location = new Point(12, 290);
+            outputFolderLabel.AutoSize = true;
+            outputFolderLabel.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
+            outputFolderTextBox.Name = "outputFolderTextBox";
+            outputFolderTextBox.Location = new Point(110, 287);
+            outputFolderTextBox.Size = new Size(378, 20);
+            outputFolderTextBox.Anchor = AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+            openFileDialog.Multiselect = true;
+            ClientSize = new Size(500, 320);
+            Controls.AddRange(new Control[] { filesListView, presetLabel, presetComboBox, outputFolderLabel, outputFolderTextBox });
+            Name = "Main";
+            StartPosition = FormStartPosition.CenterScreen;
+            Load += new EventHandler(OnMainFormLoad);
+            Shown += new EventHandler(OnMainFormShown);
+            Activated += new EventHandler(OnMainFormActivated);
+            filesContextMenu.ResumeLayout(false);
+            ResumeLayout(false);
+            PerformLayout();
         }
     }
 }
