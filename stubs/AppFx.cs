@@ -146,17 +146,19 @@ namespace DVDVideoSoft.AppFx
 
     public static class ExtensionMethods
     {
-        /// <summary>Makes the value known with its stored value, or the default when none is stored.</summary>
+        /// <summary>Keeps the stored value, or stores the default when none is stored.</summary>
         public static void AddStorableValue(this IPropsSaveToHelper helper, Defs.PN name, object defaultValue)
         {
             PropsProvider provider = (PropsProvider)helper;
-            provider.Values[name.ToString()] = provider.Reader.Key.GetValue(name.ToString(), defaultValue);
+            if (!provider.Reader.IsValueExists(name.ToString()))
+            {
+                Set(provider, name, defaultValue);
+            }
         }
 
-        /// <summary>Changes the value and stores it for the next start.</summary>
+        /// <summary>Stores the value for the next start.</summary>
         public static void Set(this PropsProvider provider, Defs.PN name, object value)
         {
-            provider.Values[name.ToString()] = value;
             provider.Reader.Key.SetValue(name.ToString(), value);
             provider.Reader.Key.Flush();
         }

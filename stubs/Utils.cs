@@ -2,7 +2,6 @@
 // program names, settings kept in the registry, the item for a listed file (its duration read
 // by TagLibSharp) and the window adjuster.
 using System;
-using System.Collections.Generic;
 using System.Drawing;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
@@ -70,8 +69,6 @@ namespace DVDVideoSoft.Utils
     /// <summary>Named values kept in a registry key.</summary>
     public class PropsProvider : IPropsSaveToHelper
     {
-        internal readonly Dictionary<string, object> Values = new Dictionary<string, object>();
-
         public PropsProvider(RegistryPropsReader reader)
         {
             Reader = reader;
