@@ -62,6 +62,7 @@ namespace FreeVideoToApp
         errorReportForm.ProgramPageUrlSubstring = Programs.GetProgramPageUrlSubstring(programName);
         errorReportForm.Icon = Resources.FormIcon;
         errorReportForm.ShowModal(null);
+        program = null;
       }
 
       // Only a successfully built window is run. After a failure, program stays null or is reset

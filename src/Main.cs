@@ -203,7 +203,10 @@ namespace FreeVideoToApp
             locMgr.ApplyCultureForAll(null);
             // The time column fits the text "00:00:00" plus 30%. For example, a measured width of
             // 50.7 px is cut to 50, then 50 * 1.3 gives 65.
-            filesListView.Columns[1].Width = (int)((int)filesListView.CreateGraphics().MeasureString("00:00:00", filesListView.Font).Width * 1.3);
+            using (Graphics graphics = filesListView.CreateGraphics())
+            {
+                filesListView.Columns[1].Width = (int)((int)graphics.MeasureString("00:00:00", filesListView.Font).Width * 1.3);
+            }
             // The name column takes the rest of the list width, less 4 px. With a 400 px list and
             // a 65 px time column it gets 331.
             filesListView.Columns[0].Width = filesListView.Width - filesListView.Columns[1].Width - 4;
