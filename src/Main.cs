@@ -142,7 +142,7 @@ namespace FreeVideoToApp
             {
                 extender = new DummyExtender();
             }
-            cy8eHnAKj();
+            FillPresetComboBox();
             // The last preset and category indexes are stored with a default of 0.
             DVDVideoSoft.AppFx.ExtensionMethods.AddStorableValue((IPropsSaveToHelper)GetProvider(), DVDVideoSoft.AppFxApi.Defs.PN.LastPresetIndex, 0);
             DVDVideoSoft.AppFx.ExtensionMethods.AddStorableValue((IPropsSaveToHelper)GetProvider(), DVDVideoSoft.AppFxApi.Defs.PN.LastCategoryIndex, 0);
@@ -171,8 +171,8 @@ namespace FreeVideoToApp
                 DVDVideoSoft.AppFx.ExtensionMethods.Set(GetProvider(), DVDVideoSoft.AppFxApi.Defs.PN.LastOutputFolder, appPersonalProfileDir);
             }
             outputFolderTextBox.Text = lastOutputFolder;
-            AkVqBrg9m(outputFolderTextBox, new EventArgs());
-            DVDVideoSoft.AppFx.ExtensionMethods.AddStorableValue((IPropsSaveToHelper)GetProvider(), DVDVideoSoft.AppFxApi.Defs.PN.LastOutputFolder, rDNg4AZoW());
+            UpdateOutputFolderToolTip(outputFolderTextBox, new EventArgs());
+            DVDVideoSoft.AppFx.ExtensionMethods.AddStorableValue((IPropsSaveToHelper)GetProvider(), DVDVideoSoft.AppFxApi.Defs.PN.LastOutputFolder, GetOutputFolder());
             // These settings are read from and stored under appRegKey. Their defaults are:
             // playlist creation on (1), shutdown off (0), and the default theme.
             settingsProvider = new PropsProvider(new RegistryPropsReader(appRegKey));
@@ -199,7 +199,7 @@ namespace FreeVideoToApp
                 DvsMain.Log.Trace("Applying extender to form");
             }
             extender.DoAction(DVDVideoSoft.AppFxApi.Defs.ACT.ModifyForm, this, null, themeLoader);
-            presetComboBox.SelectedIndexChanged += new EventHandler(hFhABRn1i);
+            presetComboBox.SelectedIndexChanged += new EventHandler(OnPresetComboBoxSelectedIndexChanged);
             locMgr.ApplyCultureForAll(null);
             // The time column fits the text "00:00:00" plus 30%. For example, a measured width of
             // 50.7 px is cut to 50, then 50 * 1.3 gives 65.
@@ -227,8 +227,8 @@ namespace FreeVideoToApp
             {
                 SetTheme(true);
             }
-            rd6T34YLM(true);
-            K9nUhZqmP();
+            SetControlsEnabled(true);
+            SelectStoredPreset();
             // The progress form is passed to the extender only when one has been set.
             if (DvsMain.formSetProgress != null)
             {
@@ -322,7 +322,7 @@ namespace FreeVideoToApp
             // This call runs only when arguments were passed on the command line.
             if (hasStartupFiles)
             {
-                ai(null, null);
+                FocusFilesList(null, null);
             }
         }
 
@@ -333,7 +333,7 @@ namespace FreeVideoToApp
             filesListView.Items.Add(new ListViewItem(new string[] { (string)GetPathFileName(file), item.Duration.ToString(@"hh\:mm\:ss") }));
         }
 
-        private void ai(object sender, EventArgs e)
+        private void FocusFilesList(object sender, EventArgs e)
         {
             if (filesListView.SelectedIndices.Count > 0)
             {
@@ -390,7 +390,7 @@ namespace FreeVideoToApp
         /// <summary>
         /// Fills the preset box with the names of the loaded presets.
         /// </summary>
-        private void cy8eHnAKj()
+        private void FillPresetComboBox()
         {
             presetComboBox.Items.AddRange(presets.ToArray());
         }
@@ -398,28 +398,28 @@ namespace FreeVideoToApp
         /// <summary>
         /// Selects the stored preset, or the first one when the stored index is past the end.
         /// </summary>
-        private void K9nUhZqmP()
+        private void SelectStoredPreset()
         {
             int index = int.Parse(registry.GetValue(DVDVideoSoft.AppFxApi.Defs.PN.LastPresetIndex.ToString(), "0"));
             presetComboBox.SelectedIndex = index < presetComboBox.Items.Count ? index : 0;
         }
 
-        private void hFhABRn1i(object sender, EventArgs e)
+        private void OnPresetComboBoxSelectedIndexChanged(object sender, EventArgs e)
         {
             DVDVideoSoft.AppFx.ExtensionMethods.Set(GetProvider(), DVDVideoSoft.AppFxApi.Defs.PN.LastPresetIndex, presetComboBox.SelectedIndex);
         }
 
-        private string rDNg4AZoW()
+        private string GetOutputFolder()
         {
             return outputFolderTextBox.Text;
         }
 
-        private void AkVqBrg9m(object sender, EventArgs e)
+        private void UpdateOutputFolderToolTip(object sender, EventArgs e)
         {
-            SetToolTip(toolTip, outputFolderTextBox, rDNg4AZoW());
+            SetToolTip(toolTip, outputFolderTextBox, GetOutputFolder());
         }
 
-        private void rd6T34YLM(bool enabled)
+        private void SetControlsEnabled(bool enabled)
         {
             filesListView.Enabled = enabled;
             presetComboBox.Enabled = enabled;
