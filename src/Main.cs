@@ -144,8 +144,8 @@ namespace FreeVideoToApp
             }
             FillPresetComboBox();
             // The last preset and category indexes are stored with a default of 0.
-            DVDVideoSoft.AppFx.ExtensionMethods.AddStorableValue((IPropsSaveToHelper)GetProvider(), DVDVideoSoft.AppFxApi.Defs.PN.LastPresetIndex, 0);
-            DVDVideoSoft.AppFx.ExtensionMethods.AddStorableValue((IPropsSaveToHelper)GetProvider(), DVDVideoSoft.AppFxApi.Defs.PN.LastCategoryIndex, 0);
+            DVDVideoSoft.AppFx.ExtensionMethods.AddStorableValue(GetProvider(), DVDVideoSoft.AppFxApi.Defs.PN.LastPresetIndex, 0);
+            DVDVideoSoft.AppFx.ExtensionMethods.AddStorableValue(GetProvider(), DVDVideoSoft.AppFxApi.Defs.PN.LastCategoryIndex, 0);
             // Only a real extender is initialised. The dummy is used as it is.
             if (!(extender is DummyExtender))
             {
@@ -172,13 +172,13 @@ namespace FreeVideoToApp
             }
             outputFolderTextBox.Text = lastOutputFolder;
             UpdateOutputFolderToolTip(outputFolderTextBox, new EventArgs());
-            DVDVideoSoft.AppFx.ExtensionMethods.AddStorableValue((IPropsSaveToHelper)GetProvider(), DVDVideoSoft.AppFxApi.Defs.PN.LastOutputFolder, GetOutputFolder());
+            DVDVideoSoft.AppFx.ExtensionMethods.AddStorableValue(GetProvider(), DVDVideoSoft.AppFxApi.Defs.PN.LastOutputFolder, GetOutputFolder());
             // These settings are read from and stored under appRegKey. Their defaults are:
             // playlist creation on (1), shutdown off (0), and the default theme.
             settingsProvider = new PropsProvider(new RegistryPropsReader(appRegKey));
-            DVDVideoSoft.AppFx.ExtensionMethods.AddStorableValue((IPropsSaveToHelper)settingsProvider, DVDVideoSoft.AppFxApi.Defs.PN.CreateITunesPlaylist, 1);
-            DVDVideoSoft.AppFx.ExtensionMethods.AddStorableValue((IPropsSaveToHelper)settingsProvider, DVDVideoSoft.AppFxApi.Defs.PN.ShutDown, 0);
-            DVDVideoSoft.AppFx.ExtensionMethods.AddStorableValue((IPropsSaveToHelper)settingsProvider, DVDVideoSoft.AppFxApi.Defs.PN.CurrentTheme, DvsMain.DefaultThemeId);
+            DVDVideoSoft.AppFx.ExtensionMethods.AddStorableValue(settingsProvider, DVDVideoSoft.AppFxApi.Defs.PN.CreateITunesPlaylist, 1);
+            DVDVideoSoft.AppFx.ExtensionMethods.AddStorableValue(settingsProvider, DVDVideoSoft.AppFxApi.Defs.PN.ShutDown, 0);
+            DVDVideoSoft.AppFx.ExtensionMethods.AddStorableValue(settingsProvider, DVDVideoSoft.AppFxApi.Defs.PN.CurrentTheme, DvsMain.DefaultThemeId);
         }
 
         private void OnMainFormLoad(object sender, EventArgs e)
@@ -259,7 +259,7 @@ namespace FreeVideoToApp
             }
             // ItemsToHide is a '|'-separated list of names. Each name is compared with the Tag of
             // the top-level context menu items, and every item whose Tag matches is hidden.
-            string[] names = ((string)itemsToHide).Split(new char[1] { '|' });
+            string[] names = ((string)itemsToHide).Split('|');
             for (int i = 0; i < names.Length; i++)
             {
                 string itemName = names[i];
@@ -275,12 +275,11 @@ namespace FreeVideoToApp
 
         private void GetCommandLineFiles(IList<string> files)
         {
-            List<string> args = new List<string>();
-            args.InsertRange(0, Environment.GetCommandLineArgs());
+            string[] args = Environment.GetCommandLineArgs();
             files.Clear();
             // Index 0 of GetCommandLineArgs is the executable path, so only the arguments after it
             // are taken as files.
-            for (int i = 1; i < args.Count; i++)
+            for (int i = 1; i < args.Length; i++)
             {
                 files.Add(args[i]);
             }
