@@ -205,11 +205,11 @@ namespace FreeVideoToApp
             // 50.7 px is cut to 50, then 50 * 1.3 gives 65.
             using (Graphics graphics = filesListView.CreateGraphics())
             {
-                filesListView.Columns[1].Width = (int)((int)graphics.MeasureString("00:00:00", filesListView.Font).Width * 1.3);
+                infoColumn.Width = (int)((int)graphics.MeasureString("00:00:00", filesListView.Font).Width * 1.3);
             }
             // The name column takes the rest of the list width, less 4 px. With a 400 px list and
             // a 65 px time column it gets 331.
-            filesListView.Columns[0].Width = filesListView.Width - filesListView.Columns[1].Width - 4;
+            nameColumn.Width = filesListView.Width - infoColumn.Width - 4;
             // The adjuster is initialised only once. Adjust runs only if initialisation succeeded.
             if (!adjuster.Initialized)
             {
