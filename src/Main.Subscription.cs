@@ -20,7 +20,9 @@ namespace FreeVideoToApp
 		/// callers.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void RefreshSubscriptionInfo() {ReadSubscriptionInfo(true);
+		private void RefreshSubscriptionInfo()
+		{
+			ReadSubscriptionInfo(true);
 		}
 	}
 }
