@@ -30,7 +30,7 @@ namespace FreeVideoToApp
       // which is why every Close call below is guarded.
       try
       {
-        splash = DVDVideoSoft.Utils.Splash.ShowSplash(programName, new Bitmap
+        splash = Splash.ShowSplash(programName, new Bitmap
           (typeof (Main).Assembly.GetManifestResourceStream(LQCb6GLI4MXgX6byJ7.OIUCTG8MvmDwSk1Xbn.TBZp5QYFC(5356))));
       }
       catch

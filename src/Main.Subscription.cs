@@ -14,7 +14,7 @@ namespace FreeVideoToApp
 	public sealed partial class Main : DvsMain
 	{
 		//Some useful names
-		public static readonly string iTunesPlaylistEnabled_PN = DVDVideoSoft.AppFx.Controller.UI_EN + "iTunesPlaylistEnabled";
+		public static readonly string iTunesPlaylistEnabled_PN = Controller.UI_EN + "iTunesPlaylistEnabled";
 		/// <summary>
 		/// NoInlining keeps this method as its own stack frame, so the JIT never folds it into
 		/// callers.

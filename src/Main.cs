@@ -119,7 +119,7 @@ namespace FreeVideoToApp
             // base.Init.
             if (presets == null)
             {
-                throw new DVDVideoSoft.AppFxApi.InitException("Presets could not be loaded.");
+                throw new InitException("Presets could not be loaded.");
             }
             if (DvsMain.Log != null)
             {
@@ -144,8 +144,8 @@ namespace FreeVideoToApp
             }
             FillPresetComboBox();
             // The last preset and category indexes are stored with a default of 0.
-            DVDVideoSoft.AppFx.ExtensionMethods.AddStorableValue(GetProvider(), DVDVideoSoft.AppFxApi.Defs.PN.LastPresetIndex, 0);
-            DVDVideoSoft.AppFx.ExtensionMethods.AddStorableValue(GetProvider(), DVDVideoSoft.AppFxApi.Defs.PN.LastCategoryIndex, 0);
+            GetProvider().AddStorableValue(Defs.PN.LastPresetIndex, 0);
+            GetProvider().AddStorableValue(Defs.PN.LastCategoryIndex, 0);
             // Only a real extender is initialised. The dummy is used as it is.
             if (!(extender is DummyExtender))
             {
@@ -157,7 +157,7 @@ namespace FreeVideoToApp
             }
             outputFolderTextBox.ReadOnly = true;
             // The folder read here defaults to the personal profile directory.
-            string lastOutputFolder = registry.GetValue(DVDVideoSoft.AppFxApi.Defs.PN.LastOutputFolder.ToString(), appPersonalProfileDir);
+            string lastOutputFolder = registry.GetValue(Defs.PN.LastOutputFolder.ToString(), appPersonalProfileDir);
             // The %DVS_WORK_DIR% placeholder in the stored folder is replaced with the application
             // path.
             if (lastOutputFolder.Contains("%DVS_WORK_DIR%"))
@@ -166,19 +166,19 @@ namespace FreeVideoToApp
             }
             // When the registry holds no output folder yet, the provider is set to the personal
             // profile directory.
-            if (!registry.IsValueExists(DVDVideoSoft.AppFxApi.Defs.PN.LastOutputFolder.ToString()))
+            if (!registry.IsValueExists(Defs.PN.LastOutputFolder.ToString()))
             {
-                DVDVideoSoft.AppFx.ExtensionMethods.Set(GetProvider(), DVDVideoSoft.AppFxApi.Defs.PN.LastOutputFolder, appPersonalProfileDir);
+                GetProvider().Set(Defs.PN.LastOutputFolder, appPersonalProfileDir);
             }
             outputFolderTextBox.Text = lastOutputFolder;
             UpdateOutputFolderToolTip(outputFolderTextBox, new EventArgs());
-            DVDVideoSoft.AppFx.ExtensionMethods.AddStorableValue(GetProvider(), DVDVideoSoft.AppFxApi.Defs.PN.LastOutputFolder, GetOutputFolder());
+            GetProvider().AddStorableValue(Defs.PN.LastOutputFolder, GetOutputFolder());
             // These settings are read from and stored under appRegKey. Their defaults are:
             // playlist creation on (1), shutdown off (0), and the default theme.
             settingsProvider = new PropsProvider(new RegistryPropsReader(appRegKey));
-            DVDVideoSoft.AppFx.ExtensionMethods.AddStorableValue(settingsProvider, DVDVideoSoft.AppFxApi.Defs.PN.CreateITunesPlaylist, 1);
-            DVDVideoSoft.AppFx.ExtensionMethods.AddStorableValue(settingsProvider, DVDVideoSoft.AppFxApi.Defs.PN.ShutDown, 0);
-            DVDVideoSoft.AppFx.ExtensionMethods.AddStorableValue(settingsProvider, DVDVideoSoft.AppFxApi.Defs.PN.CurrentTheme, DvsMain.DefaultThemeId);
+            settingsProvider.AddStorableValue(Defs.PN.CreateITunesPlaylist, 1);
+            settingsProvider.AddStorableValue(Defs.PN.ShutDown, 0);
+            settingsProvider.AddStorableValue(Defs.PN.CurrentTheme, DvsMain.DefaultThemeId);
         }
 
         private void OnMainFormLoad(object sender, EventArgs e)
@@ -198,7 +198,7 @@ namespace FreeVideoToApp
             {
                 DvsMain.Log.Trace("Applying extender to form");
             }
-            extender.DoAction(DVDVideoSoft.AppFxApi.Defs.ACT.ModifyForm, this, null, themeLoader);
+            extender.DoAction(Defs.ACT.ModifyForm, this, null, themeLoader);
             presetComboBox.SelectedIndexChanged += new EventHandler(OnPresetComboBoxSelectedIndexChanged);
             locMgr.ApplyCultureForAll(null);
             // The time column fits the text "00:00:00" plus 30%. For example, a measured width of
@@ -236,7 +236,7 @@ namespace FreeVideoToApp
                 {
                     DvsMain.Log.Trace("Setting progress form");
                 }
-                extender.DoAction(DVDVideoSoft.AppFxApi.Defs.ACT.SetProgressForm, this, DvsMain.formSetProgress, null);
+                extender.DoAction(Defs.ACT.SetProgressForm, this, DvsMain.formSetProgress, null);
             }
             if (DvsMain.Log.IsTraceEnabled)
             {
@@ -250,8 +250,8 @@ namespace FreeVideoToApp
             {
                 DvsMain.Log.Trace("Main form shown");
             }
-            extender.DoAction(DVDVideoSoft.AppFxApi.Defs.ACT.OnShown, this, null, null);
-            object itemsToHide = extender.Get(DVDVideoSoft.AppFxApi.Defs.PN.ItemsToHide);
+            extender.DoAction(Defs.ACT.OnShown, this, null, null);
+            object itemsToHide = extender.Get(Defs.PN.ItemsToHide);
             // When the extender returns null, no menu item is hidden.
             if (itemsToHide == null)
             {
@@ -399,13 +399,13 @@ namespace FreeVideoToApp
         /// </summary>
         private void SelectStoredPreset()
         {
-            int index = int.Parse(registry.GetValue(DVDVideoSoft.AppFxApi.Defs.PN.LastPresetIndex.ToString(), "0"));
+            int index = int.Parse(registry.GetValue(Defs.PN.LastPresetIndex.ToString(), "0"));
             presetComboBox.SelectedIndex = index < presetComboBox.Items.Count ? index : 0;
         }
 
         private void OnPresetComboBoxSelectedIndexChanged(object sender, EventArgs e)
         {
-            DVDVideoSoft.AppFx.ExtensionMethods.Set(GetProvider(), DVDVideoSoft.AppFxApi.Defs.PN.LastPresetIndex, presetComboBox.SelectedIndex);
+            GetProvider().Set(Defs.PN.LastPresetIndex, presetComboBox.SelectedIndex);
         }
 
         private string GetOutputFolder()
